@@ -287,6 +287,7 @@ namespace Backload.Plugin.Database
             {                
                 SetRootFolder();
                 SetUploadFolder();
+                SetCopyInfo();
 
                 this.FilePath = this._fileDirectory;
                 this.ThumbnailPath = this._thumbsDirectory;
