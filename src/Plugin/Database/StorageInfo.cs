@@ -651,7 +651,7 @@ namespace Backload.Plugin.Database
                 }
                 else
                 {
-                    chunkInfo.ChunkParts = (long)Math.Ceiling((double)(chunkInfo.ChunksFinalSize / chunkLength)) + 1;
+                    chunkInfo.ChunkParts = (long)Math.Ceiling((double)chunkInfo.ChunksFinalSize / chunkLength);
                 }
 
                 #endregion
