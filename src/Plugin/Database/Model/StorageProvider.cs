@@ -91,7 +91,7 @@ namespace Backload.Plugin.Database.Model
                 return Files.Where(e => e.Id == guid).Select(e => e.Data).Cast<T>().AsEnumerable();
             }
 
-            return this.ExecuteQuery<T>(args.SqlCommand, ((object[])args.SqlParameter));
+            return this.ExecuteQuery<T>(args.SqlCommand, ((object[])args.SqlParameter) ?? new object[0]);
         }
 
         public int SqlExecute(ICommandArgument args)
@@ -130,7 +130,7 @@ namespace Backload.Plugin.Database.Model
                 var replacement = "@p" + i;
                 var position = "{" + idx + "}";
 
-                if (((object[])args.SqlParameter)[i].GetType() == typeof(SqlParameter))
+                if (((object[])args.SqlParameter)[i] is SqlParameter)
                 {
                     var param = (SqlParameter)((object[])args.SqlParameter)[i];
                     replacement = param.ParameterName;
