@@ -524,6 +524,8 @@ namespace Backload.Plugin.Database
                 this._fileDirectoryUrl = new Uri(this._storageRootUrl.AbsoluteUri, UriKind.RelativeOrAbsolute);
                 this._thumbsDirectoryUrl = new Uri(this._storageRootUrl.AbsoluteUri, UriKind.RelativeOrAbsolute);
             }
+
+            this._mappingDirectory = this._fileDirectory;
         }
 
         private static void ValidateFolderName(string folder)
