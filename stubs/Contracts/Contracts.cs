@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using Backload.Contracts.Context;
-using Backload.Contracts.Services;
 using Backload.Contracts.Status;
 
 namespace Backload.Contracts

@@ -64,7 +64,6 @@ namespace Stubs.SqlServer
     internal class Session
     {
         private const int PacketSize = 4096;
-        private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
         private static long _lastTransaction;
 
         private readonly TdsServer _server;
@@ -113,8 +112,10 @@ namespace Stubs.SqlServer
                     Send(reply.ToArray());
                 }
             }
-            catch (IOException) { }
-            catch (ObjectDisposedException) { }
+            catch (Exception)
+            {
+                // A dropped connection, or a request that is not served: the connection closes.
+            }
             finally
             {
                 _client.Close();
@@ -212,7 +213,7 @@ namespace Stubs.SqlServer
             }
             _loginDatabase = database;
             Use(database, reply);
-            reply.EnvChange(7, Collation, new byte[0]);
+            reply.EnvChange(7, Tokens.Collation, new byte[0]);
             reply.EnvChange(4, "4096", "4096");
             var name = "SQL Server stand-in";
             reply.Byte(0xAD);
@@ -492,6 +493,8 @@ namespace Stubs.SqlServer
     /// <summary>Builds the tokens of a reply.</summary>
     internal class Tokens
     {
+        public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+
         private readonly MemoryStream _data = new MemoryStream();
 
         public byte[] ToArray() { return _data.ToArray(); }
@@ -561,7 +564,7 @@ namespace Stubs.SqlServer
                 else
                     Byte(types[i] == 0x24 ? 16 : 8);
                 if (types[i] == 0xE7)
-                    Bytes(0x09, 0x04, 0xD0, 0x00, 0x34);
+                    Bytes(Collation);
                 BVarChar(names[i]);
             }
         }
