@@ -466,6 +466,8 @@ namespace Stubs.SqlServer
             if (sql.Contains("AUTOINCREMENT"))
                 sql = Regex.Replace(sql, @"\bPRIMARY\s+KEY\s*\(", "UNIQUE (", I);
             sql = Regex.Replace(sql, @"\(MAX\)", "(2147483647)", I);
+            // a declared length refuses longer values, as SQL Server's truncation error does
+            sql = Regex.Replace(sql, @"^(\s*\[?(\w+)\]?\s+N?Var(Char|Binary)\s*\((\d+)\)[^,\r\n]*?)(,?\s*)$", "$1 CHECK (length([$2]) <= $4)$5", I | RegexOptions.Multiline);
             sql = Regex.Replace(sql, @"^(\s*SELECT\s+)TOP\s*\((\d+)\)(.*)$", "$1$3 LIMIT $2", I | RegexOptions.Singleline);
             sql = Regex.Replace(sql, "@@ROWCOUNT", "changes()", I);
             sql = Regex.Replace(sql, @"\bDATALENGTH\s*\(", "length(", I);

@@ -34,6 +34,10 @@ public class DatabaseTests
         Assert.Equal(3, listed.Size);
         Assert.Equal(@"user1\", listed.Path);
         Assert.Equal("text/plain", plugin.GetFile(id).Type);
+
+        var document = TestHost.Item(_handler, "a.docx");
+        document.ContentType = "application/vnd.openxmlformats-officedocument.wordprocessingml.document";
+        Assert.Equal(document.ContentType, plugin.GetFile(Store(document, 1)).Type);
     }
 
     [Fact]

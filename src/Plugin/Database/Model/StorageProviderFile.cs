@@ -57,7 +57,7 @@ namespace Backload.Plugin.Database.Model
         public string Original { get { return _original; } set { _original = value; } }
 
         private string _type;
-        [Column(DbType = "VarChar(25) NOT NULL", CanBeNull = false, Storage = "_type")]
+        [Column(DbType = "VarChar(255) NOT NULL", CanBeNull = false, Storage = "_type")]
         public string Type { get { return _type; } set { _type = value; } }
 
         private long _size;
