@@ -138,16 +138,17 @@ public class DatabaseTests
         TestHost.Start(_handler).StorePreview(id, new byte[] { 8 });
         var args = new CommandArgument
         {
-            SqlCommand = "UPDATE Files SET Preview=@p1, Meta=@Meta, Size=@p3 WHERE Id = @p0",
-            SqlParameter = new object[] { id, null, new SqlParameter("@Meta", DBNull.Value), 7L }
+            SqlCommand = "UPDATE Files SET Preview=@p1, Meta=@Meta, Data=@Data, Size=@p4 WHERE Id = @p0",
+            SqlParameter = new object[] { id, null, new SqlParameter("@Meta", DBNull.Value), new SqlParameter("@Data", null), 7L }
         };
 
         Assert.Equal(1, new StorageProvider(_handler, TestHost.Server.ConnectionString()).SqlExecute(args));
 
-        Assert.Equal("UPDATE Files SET Preview=null, Meta=null, Size={1} WHERE Id = {0}", args.SqlCommand);
+        Assert.Equal("UPDATE Files SET Preview=null, Meta=null, Data=null, Size={1} WHERE Id = {0}", args.SqlCommand);
         Assert.Equal(new object[] { id, 7L }, args.SqlParameter);
         var row = TestHost.Start(_handler).GetFile(id);
         Assert.Null(row.Preview);
+        Assert.Null(row.Data);
         Assert.Equal(7, row.Size);
     }
 }

@@ -135,7 +135,7 @@ namespace Backload.Plugin.Database.Model
                     var param = (SqlParameter)((object[])args.SqlParameter)[i];
                     replacement = param.ParameterName;
 
-                    if (param.Value.GetType() != typeof(DBNull))
+                    if (param.Value != null && param.Value.GetType() != typeof(DBNull))
                         sqlParameter.Add(param.Value);
                     else
                         position = "null";
