@@ -141,7 +141,7 @@ namespace Backload.Resources
         /// <summary>
         /// Logged after static initialization succeeds. This is the counterpart of INFO_00000.
         /// </summary>
-        const string _info_00005 = "Backload component ((0}): Static initialization process finished with success.";
+        const string _info_00005 = "Backload component ({0}): Static initialization process finished with success.";
         public static string INFO_00005
         {
             get { return _info_00005; }
