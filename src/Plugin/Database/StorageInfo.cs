@@ -444,6 +444,11 @@ namespace Backload.Plugin.Database
                 this._auxFilesDirectory = this._context.BasePath.LocalServer + this._auxFilesDirectory.Remove(0,1).Replace("/", "\\");
             }
 
+            if (!string.IsNullOrEmpty(this._auxFilesDirectory) && !this._auxFilesDirectory.EndsWith(this._sep))
+            {
+                this._auxFilesDirectory += this._sep;
+            }
+
             string objectContext = this._handler.RequestValues.BackloadValues.ObjectContext.Trim(crimpChars);
 
             if (!string.IsNullOrWhiteSpace(objectContext))
