@@ -95,7 +95,7 @@ namespace Backload.Plugin.Database
         {
             var args = NewArgs();
             args.SetGetFileByIdArgs(CommandArgumentType.GetFileById, fileId);
-            return this._provider.Get(args).FirstOrDefault(e => e.Id == args.FileId);
+            return this._provider.Get(args).AsQueryable().FirstOrDefault(e => e.Id == args.FileId);
         }
 
         public int StoreFile(IFileStatusItem file, byte[] data)
