@@ -87,17 +87,17 @@ namespace Backload.Plugin.Database.Model
             
             if (isDirect)
             {
-                Guid guid = Guid.Parse(((object[])args.SqlParameter)[0].ToString());
+                Guid guid = Guid.Parse(args.SqlParameter[0].ToString());
                 return Files.Where(e => e.Id == guid).Select(e => e.Data).Cast<T>().AsEnumerable();
             }
 
-            return this.ExecuteQuery<T>(args.SqlCommand, ((object[])args.SqlParameter) ?? new object[0]);
+            return this.ExecuteQuery<T>(args.SqlCommand, args.SqlParameter ?? new object[0]);
         }
 
         public int SqlExecute(ICommandArgument args)
         {
             FormatSqlQuery(args);
-            return ExecuteCommand(args.SqlCommand, ((object[])args.SqlParameter));
+            return ExecuteCommand(args.SqlCommand, args.SqlParameter);
         }
 
         /// <summary>
@@ -119,20 +119,20 @@ namespace Backload.Plugin.Database.Model
             // ExecuteCommand expect. Null values are written into the text as null and take no
             // slot. Example: values [id, null, 5] turn @p0 into {0}, @p1 into null and @p2 into
             // {1}, leaving [id, 5].
-            if (!args.SqlCommand.Contains('@') || ((object[])args.SqlParameter) == null || ((object[])args.SqlParameter).Length == 0)
+            if (!args.SqlCommand.Contains('@') || args.SqlParameter == null || args.SqlParameter.Length == 0)
                 return;
 
             var idx = 0;
-            IList<object> sqlParameter = new List<object>() { };
+            IList<object> sqlParameter = new List<object>();
 
-            for (int i = 0; i < ((object[])args.SqlParameter).Length; i++)
+            for (int i = 0; i < args.SqlParameter.Length; i++)
             {
                 var replacement = "@p" + i;
                 var position = "{" + idx + "}";
 
-                if (((object[])args.SqlParameter)[i] is SqlParameter)
+                if (args.SqlParameter[i] is SqlParameter)
                 {
-                    var param = (SqlParameter)((object[])args.SqlParameter)[i];
+                    var param = (SqlParameter)args.SqlParameter[i];
                     replacement = param.ParameterName;
 
                     if (param.Value != null && param.Value.GetType() != typeof(DBNull))
@@ -140,8 +140,8 @@ namespace Backload.Plugin.Database.Model
                     else
                         position = "null";
                 }
-                else if (((object[])args.SqlParameter)[i] != null)
-                    sqlParameter.Add(((object[])args.SqlParameter)[i]);
+                else if (args.SqlParameter[i] != null)
+                    sqlParameter.Add(args.SqlParameter[i]);
                 else
                     position = "null";
 
