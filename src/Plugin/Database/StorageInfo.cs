@@ -402,7 +402,7 @@ namespace Backload.Plugin.Database
             {
                 this._storageRoot = string.Empty;
 
-                this._storageRootUrl = this._storageRootUrl = new Uri(this._context.BasePath.WebAppRoot + "/", UriKind.RelativeOrAbsolute);
+                this._storageRootUrl = new Uri(this._context.BasePath.WebAppRoot + "/", UriKind.RelativeOrAbsolute);
 
                 return;
             }
@@ -433,7 +433,7 @@ namespace Backload.Plugin.Database
 
         private void SetUploadFolder()
         {
-            char[] crimpChars = { ' ', '\\', '/' };
+            char[] trimChars = { ' ', '\\', '/' };
 
             List<string> folders = new List<string>();            
 
@@ -449,14 +449,14 @@ namespace Backload.Plugin.Database
                 this._auxFilesDirectory += this._sep;
             }
 
-            string objectContext = this._handler.RequestValues.BackloadValues.ObjectContext.Trim(crimpChars);
+            string objectContext = this._handler.RequestValues.BackloadValues.ObjectContext.Trim(trimChars);
 
             if (!string.IsNullOrWhiteSpace(objectContext))
             {
                 folders.Add(objectContext);
             }
 
-            objectContext = this._handler.RequestValues.BackloadValues.UploadContext.Trim(crimpChars);
+            objectContext = this._handler.RequestValues.BackloadValues.UploadContext.Trim(trimChars);
 
             if (!string.IsNullOrWhiteSpace(objectContext))
             {
@@ -476,7 +476,7 @@ namespace Backload.Plugin.Database
                 folders.AddRange(objectContext.Split(','));
             }
 
-            objectContext = this._handler.RequestValues.BackloadValues.Content.Trim(crimpChars);
+            objectContext = this._handler.RequestValues.BackloadValues.Content.Trim(trimChars);
 
             if (!string.IsNullOrWhiteSpace(objectContext))
             {
